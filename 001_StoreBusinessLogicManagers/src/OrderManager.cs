@@ -185,7 +185,7 @@ namespace Store.BusinessLogic.Managers {
             // Only unprocessed orders are removed; for a processed order nothing changes and false
             // is returned.
             if (!o.IsProcessed) {
-                this.DatabaseContext.Orders.DeleteObject(order);
+                this.DatabaseContext.Orders.DeleteObject(o);
                 return true;
             }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using Store.BusinessLogic.Model;
 
 
@@ -13,8 +13,8 @@ namespace Store.BusinessLogic.Managers
     public class ProductManager : ManagerBase, IProductManager
     {
         /// <summary>
-        /// Maps each sort order to a function that orders a query. A sort order with no entry here
-        /// makes List throw KeyNotFoundException.
+        /// Maps each sort order to a function that orders a query; Null orders by key, as Skip
+        /// needs ordered input.
         /// </summary>
         private static readonly Dictionary<ProductSortOrder, Func<IQueryable<Product>, IOrderedQueryable<Product>>>
             productSortTranslator = new Dictionary<ProductSortOrder, Func<IQueryable<Product>, IOrderedQueryable<Product>>>
@@ -22,7 +22,8 @@ namespace Store.BusinessLogic.Managers
                                             { ProductSortOrder.NameAscending, query => query.OrderBy(p => p.Name) },
                                             { ProductSortOrder.NameDescending, query => query.OrderByDescending(p => p.Name) },
                                             { ProductSortOrder.PriceAscending, query => query.OrderBy(p => p.Price) },
-                                            { ProductSortOrder.PriceDescending, query => query.OrderByDescending(p => p.Price) }
+                                            { ProductSortOrder.PriceDescending, query => query.OrderByDescending(p => p.Price) },
+                                            { ProductSortOrder.Null, query => query.OrderBy(p => p.Id) }
                                         };
 
         /// <summary>

@@ -9,6 +9,11 @@ namespace Store.BusinessLogic.Managers {
         NameAscending,
         NameDescending,
         PriceAscending,
-        PriceDescending
+        PriceDescending,
+
+        /// <summary>
+        /// No sort chosen: products come in the order of their keys.
+        /// </summary>
+        Null
     }
 }

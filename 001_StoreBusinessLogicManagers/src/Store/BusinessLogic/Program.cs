@@ -1,4 +1,4 @@
-using System.Data.Objects;
+using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Validation;
 using Store.BusinessLogic.Model;
 using Store.BusinessLogic.Managers;
