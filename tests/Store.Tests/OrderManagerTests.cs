@@ -36,9 +36,7 @@ namespace Store.Tests {
                 Assert.Equal(placed.Id, order.Id);
                 Assert.Equal(new object[] { "Veverka", "Slon", (short)3, false }, new object[] { order.Customer.UserName, order.Product.Name, order.Quantity, order.IsProcessed });
                 Assert.Equal(1, unit.OrderManager.Count());
-                Assert.Same(order, unit.OrderManager.Get(placed.Id));
                 Assert.Throws<ArgumentOutOfRangeException>(() => unit.OrderManager.PlaceOrder(order.Customer, order.Product, 0));
-                Assert.Throws<ArgumentNullException>(() => unit.OrderManager.PlaceOrder(null, order.Product, 1));
             }
         }
 

@@ -5,6 +5,12 @@ namespace Store.Tests {
     using System.Data.SQLite;
     using System.IO;
     using System.Runtime.InteropServices;
+    using System.Security.Principal;
+    using System.Web;
+    using System.Web.Mvc;
+    using System.Web.Routing;
+    using System.Web.Security;
+    using Store.Web.Controllers;
     using Xunit;
 
     /// <summary>
@@ -26,6 +32,8 @@ namespace Store.Tests {
         protected TestDatabase() {
             Directory.CreateDirectory(this.directory);
             AppDomain.CurrentDomain.SetData("DataDirectory", this.directory);
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             if (RuntimeInformation.ProcessArchitecture != Architecture.X64)
                 return;
             using (var connection = new SQLiteConnection("data source=" + Path.Combine(this.directory, "Store.sqlite"))) {
@@ -37,7 +45,29 @@ namespace Store.Tests {
             }
         }
 
+        /// <summary>
+        /// Gives the controller a request of its own, from the given user with the roles that the
+        /// role provider keeps.
+        /// </summary>
+        protected static T Request<T>(T controller, string userName = null) where T : Controller {
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
+            if (userName != null)
+                HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(userName), Roles.GetRolesForUser(userName));
+            controller.ControllerContext = new ControllerContext(new HttpContextWrapper(HttpContext.Current), new RouteData(), controller);
+            controller.Url = new UrlHelper(controller.ControllerContext.RequestContext);
+            return controller;
+        }
+
+        /// <summary>
+        /// Posts the Preload data page: 8 products, customers Veverka and Slon.
+        /// </summary>
+        protected static void Preload() {
+            using (var controller = new PreloadDataController())
+                Assert.Equal("Product were created.", ((ViewResult)controller.Index(new FormCollection())).ViewData["Message"]);
+        }
+
         public void Dispose() {
+            HttpContext.Current = null;
             SQLiteConnection.ClearAllPools();
             Directory.Delete(this.directory, true);
         }
