@@ -32,6 +32,7 @@ namespace Store.Tests {
         protected TestDatabase() {
             Directory.CreateDirectory(this.directory);
             AppDomain.CurrentDomain.SetData("DataDirectory", this.directory);
+            // Roots the application here, so that System.Web finds its configuration for a request.
             AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             if (RuntimeInformation.ProcessArchitecture != Architecture.X64)
