@@ -182,9 +182,9 @@ namespace Store.BusinessLogic.Managers {
             // Re-reads the order from the database so the processed flag is current and not the
             // caller's copy.
             Order o = this.Get(order.Id);
-            // Only unprocessed orders are removed; for a processed order nothing changes and false
-            // is returned.
-            if (!o.IsProcessed) {
+            // Only unprocessed orders are removed; for a processed or missing order nothing changes
+            // and false is returned.
+            if (o != null && !o.IsProcessed) {
                 this.DatabaseContext.Orders.DeleteObject(o);
                 return true;
             }

@@ -41,13 +41,16 @@ namespace Store.Tests {
         }
 
         [DatabaseFact]
-        public void IndexShowsCustomersTheirOwnOrdersOnly() {
+        public void CustomersSeeTheirOwnOrdersOnly() {
             Place("Slon", "Veverka", "Slon", "Slon", "Slon", "Slon", "Veverka");
             using (var controller = Request(new OrderController(), "Slon")) {
                 var model = (PagedListModel<Order>)((ViewResult)controller.Index(2)).Model;
                 Assert.Equal(new[] { 6 }, model.Products.Select(o => o.Id));
                 Assert.Equal(new[] { 2, 2 }, new[] { model.Pager.CurrentPage, model.Pager.PageCount });
+                Assert.Equal(1, ((Order)((ViewResult)controller.Details(1)).Model).Id);
             }
+            using (var controller = Request(new OrderController(), "Veverka"))
+                Assert.IsType<HttpNotFoundResult>(controller.Details(1));
 
             // Pes is no customer, so sees every order.
             using (var controller = Request(new OrderController(), "Pes")) {
@@ -77,6 +80,8 @@ namespace Store.Tests {
 
             using (var controller = Request(new OrderController(), "Slon"))
                 controller.Cancel(new Order { Id = processed });
+            using (var controller = Request(new OrderController(), "Veverka"))
+                Assert.IsType<HttpNotFoundResult>(controller.Cancel(new Order { Id = unprocessed }));
             using (var controller = Request(new OrderController(), "Slon"))
                 Assert.IsType<RedirectToRouteResult>(controller.Cancel(new Order { Id = unprocessed }));
 

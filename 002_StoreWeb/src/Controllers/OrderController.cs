@@ -51,6 +51,9 @@ namespace Store.Web.Controllers
         public ActionResult Details(int id)
         {
             Order order = context.OrderManager.Get(id);
+            if (IsOrderOfAnotherCustomer(order))
+                return HttpNotFound();
+
             return View(order);
         }
 
@@ -74,7 +77,10 @@ namespace Store.Web.Controllers
                     return PlaceOrder(productId);
 
                 if (order.Quantity < 1)
+                {
                     ModelState.AddModelError("Quantity", "Quantity must be greater than 0.");
+                    return PlaceOrder(productId);
+                }
 
                 Customer customer = context.CustomerManager.Get(User.Identity.Name);
 
@@ -85,8 +91,9 @@ namespace Store.Web.Controllers
 
                 return RedirectToAction("Index");
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ModelState.AddModelError("", ex.Message);
                 return PlaceOrder(productId);
             }
         }
@@ -96,6 +103,8 @@ namespace Store.Web.Controllers
         public ActionResult Cancel(int id)
         {
             Order order = context.OrderManager.Get(id);
+            if (IsOrderOfAnotherCustomer(order))
+                return HttpNotFound();
 
             return View(order);
         }
@@ -109,9 +118,14 @@ namespace Store.Web.Controllers
             try
             {
                 Order storedOrder = context.OrderManager.Get(order.Id);
+                if (IsOrderOfAnotherCustomer(storedOrder))
+                    return HttpNotFound();
 
                 if (storedOrder.IsProcessed)
+                {
                     ModelState.AddModelError("", "Order was already processed and can't be canceled.");
+                    return View(storedOrder);
+                }
                 else
                 {
                     context.OrderManager.CancelOrder(storedOrder);
@@ -125,6 +139,12 @@ namespace Store.Web.Controllers
                 ModelState.AddModelError("", ex);
                 return View();
             }
+        }
+
+        // Customers reach their own orders only, as Index lists them.
+        private bool IsOrderOfAnotherCustomer(Order order)
+        {
+            return order != null && User.IsInRole("Customers") && order.Customer.UserName != User.Identity.Name;
         }
 
         protected override void Dispose(bool disposing)

@@ -5,6 +5,7 @@ using Store.Web.Models;
 
 namespace Store.Web.Controllers
 {
+    [Authorize(Roles = "Administrators")]
     public class PreloadDataController : Controller
     {
         public ActionResult Index()

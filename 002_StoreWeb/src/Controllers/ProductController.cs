@@ -81,9 +81,10 @@ namespace Store.Web.Controllers
                     return RedirectToAction("Index");
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                return View();
+                ModelState.AddModelError("", ex.Message);
+                return View(product);
             }
         }
 
@@ -194,8 +195,9 @@ namespace Store.Web.Controllers
                     return RedirectToAction("Details", "Order", new { id = order.Id });
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ModelState.AddModelError("", ex.Message);
                 return View(buyModel);
             }
         }
