@@ -54,7 +54,7 @@ namespace Store.BusinessLogic.Managers
                 .ToList();
         }
 
-        #region Overload 1
+        #region Paged lists
         /// <summary>
         /// Returns specified number of products from the database.
         /// </summary>
@@ -96,7 +96,7 @@ namespace Store.BusinessLogic.Managers
         }
         #endregion
 
-        #region Overload 2
+        #region Counts and the name filter
         /// <summary>
         /// Gets number of all products.
         /// </summary>
@@ -192,7 +192,7 @@ namespace Store.BusinessLogic.Managers
         {
             ValidateProduct(product);
 
-            var original = Get(product.Id);
+            Get(product.Id);
             // ApplyCurrentValues copies the values onto the tracked entity with the same key. The
             // Get above loads that entity into the context first.
             DatabaseContext.Products.ApplyCurrentValues(product);
