@@ -45,7 +45,7 @@ namespace Store.Tests {
             Place("Slon", "Veverka", "Slon", "Slon", "Slon", "Slon", "Veverka");
             using (var controller = Request(new OrderController(), "Slon")) {
                 var model = (PagedListModel<Order>)((ViewResult)controller.Index(2)).Model;
-                Assert.Equal(new[] { 6 }, model.Products.Select(o => o.Id));
+                Assert.Equal(new[] { 6 }, model.Items.Select(o => o.Id));
                 Assert.Equal(new[] { 2, 2 }, new[] { model.Pager.CurrentPage, model.Pager.PageCount });
                 Assert.Equal(1, ((Order)((ViewResult)controller.Details(1)).Model).Id);
             }
@@ -55,7 +55,7 @@ namespace Store.Tests {
             // Pes is no customer, so sees every order.
             using (var controller = Request(new OrderController(), "Pes")) {
                 var model = (PagedListModel<Order>)((ViewResult)controller.Index(null)).Model;
-                Assert.Equal(new[] { 1, 2, 3, 4 }, model.Products.Select(o => o.Id));
+                Assert.Equal(new[] { 1, 2, 3, 4 }, model.Items.Select(o => o.Id));
                 Assert.Equal(2, model.Pager.PageCount);
             }
         }

@@ -26,7 +26,7 @@ namespace Store.Tests {
             using (var controller = new ProductController()) {
                 var model = (PagedListModel<Product>)((ViewResult)controller.Index("Ko", 2)).Model;
                 Assert.Equal(new[] { 2, 2, 4 }, new[] { model.Pager.CurrentPage, model.Pager.PageCount, model.Pager.PageSize });
-                Assert.Equal(new[] { "Kočkodan" }, model.Products.Select(p => p.Name));
+                Assert.Equal(new[] { "Kočkodan" }, model.Items.Select(p => p.Name));
                 Assert.Equal("Ko", controller.ViewData["SearchQuery"]);
             }
 
@@ -34,7 +34,7 @@ namespace Store.Tests {
                 // A page past the last one shows the last one.
                 var model = (PagedListModel<Product>)((ViewResult)controller.Index(null, 9)).Model;
                 Assert.Equal(new[] { 2, 2 }, new[] { model.Pager.CurrentPage, model.Pager.PageCount });
-                Assert.Equal(new[] { "Kočkopes bez příznaku", "Pes", "Kočkodan" }, model.Products.Select(p => p.Name));
+                Assert.Equal(new[] { "Kočkopes bez příznaku", "Pes", "Kočkodan" }, model.Items.Select(p => p.Name));
             }
         }
 

@@ -32,7 +32,7 @@ namespace Store.Web.Controllers
 
                 vm = new PagedListModel<Order>()
                 {
-                    Products = context.OrderManager.ListByCustomer(customer,currentPage,PageSize),
+                    Items = context.OrderManager.ListByCustomer(customer,currentPage,PageSize),
                     Pager = new Pager(context.OrderManager.CountByCustomer(customer), currentPage, PageSize)
                 };
             }
@@ -40,7 +40,7 @@ namespace Store.Web.Controllers
             {
                 vm = new PagedListModel<Order>()
                 {
-                    Products = context.OrderManager.List(currentPage,PageSize),
+                    Items = context.OrderManager.List(currentPage,PageSize),
                     Pager = new Pager(context.OrderManager.Count(), currentPage, PageSize)
                 };
             }

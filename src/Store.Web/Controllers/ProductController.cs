@@ -25,7 +25,7 @@ namespace Store.Web.Controllers
             var vm = new PagedListModel<Product>()
             {
                 Pager = pager,
-                Products = context.ProductManager.List(query, ProductSortOrder.Null, pager.CurrentPage, pager.PageSize)
+                Items = context.ProductManager.List(query, ProductSortOrder.Null, pager.CurrentPage, pager.PageSize)
             };
             return View(vm);
         }

@@ -7,7 +7,7 @@ namespace Store.Web.Models
     /// </summary>
     public class PagedListModel<T>
     {
-        public IEnumerable<T> Products { get; set; }
+        public IEnumerable<T> Items { get; set; }
         public Pager Pager { get; set; }
     }
 }
